@@ -188,9 +188,9 @@ public class CountDownManager : MonoBehaviour
         minutes = (int)((Record / 60) - (hours * 60));
         seconds = (int)(Record - (hours * 3600) - (minutes * 60));
         sOutTmp = hours.ToString("00") + ":" + minutes.ToString("00") + ":" + seconds.ToString("00");
-        // Any of the six reading mm:ss of 00:00 loads "SelectGame", which also happens at whole
-        // hours such as 3600 ("01:00:00"); a negative Record shows as "-01" in the seconds.
-        if (minutes == 0 && seconds == 0) { Application.LoadLevel("SelectGame"); }
+        // Any of the six reaching 00:00:00 loads "SelectGame"; a negative Record shows as "-01"
+        // in the seconds.
+        if (hours == 0 && minutes == 0 && seconds == 0) { Application.LoadLevel("SelectGame"); }
         return sOutTmp;
     }
 }

@@ -28,18 +28,17 @@ namespace CompleteProject
 			counterText = GetComponent<Text>();
 			player = GameObject.FindGameObjectWithTag ("Player");
 			playerHealth = player.GetComponent<PlayerHealth> ();
-			
+			PlayerPrefs.SetString("Timer","ON");
 			
 		}
 		void FixedUpdate(){
 		if (PlayerPrefs.HasKey ("Timer") && playerHealth.currentHealth > 0) {
 						sTimerFlag = PlayerPrefs.GetString ("Timer");
 						if (sTimerFlag == "ON") {
-								// Reads Time.time, which counts from application start, so the
-								// display includes time spent before this scene loaded.
-								minutes = (int)(Time.time / 60f);
-								seconds = (int)(Time.time % 60f);
-								miniseconds = (int)((Time.time * 100f) % 100f);
+								// Time since this scene loaded, so the round starts at 00:00:00.
+								minutes = (int)(Time.timeSinceLevelLoad / 60f);
+								seconds = (int)(Time.timeSinceLevelLoad % 60f);
+								miniseconds = (int)((Time.timeSinceLevelLoad * 100f) % 100f);
 								counterText.text = minutes.ToString ("00") + ":" + seconds.ToString ("00") + ":" + miniseconds.ToString ("00");
 								// TotalSec is in hundredths of a second despite its name: 1:05:30
 								// gives 1*6000 + 5*100 + 30 = 6530.

@@ -36,10 +36,7 @@ namespace CompleteProject
 			// this scene starts.
 			fTime = 0.0f;
 			
-			// Only re-arms the flag when the key already exists; without it the clock never runs.
-			if (PlayerPrefs.HasKey ("Timer")) {
-				PlayerPrefs.SetString("Timer","ON");
-			}
+			PlayerPrefs.SetString("Timer","ON");
 
 		}
 		void FixedUpdate(){

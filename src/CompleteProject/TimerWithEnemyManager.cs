@@ -43,9 +43,7 @@ namespace CompleteProject
 			enemyHealth = enemy.GetComponent<EnemyHealth> ();
 			fTime = 0.0f;
 			
-			if (PlayerPrefs.HasKey ("Timer")) {
-				PlayerPrefs.SetString("Timer","ON");
-			}
+			PlayerPrefs.SetString("Timer","ON");
 
 		}
 		void FixedUpdate(){

@@ -45,9 +45,7 @@ namespace CompleteProject
 			enemyHealth2 = enemy2.GetComponent<EnemyHealth> ();
 			fTime = 0.0f;
 			
-			if (PlayerPrefs.HasKey ("Timer")) {
-				PlayerPrefs.SetString("Timer","ON");
-			}
+			PlayerPrefs.SetString("Timer","ON");
 
 		}
 		void FixedUpdate(){
