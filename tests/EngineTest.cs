@@ -22,6 +22,7 @@ public abstract class EngineTest : IDisposable
 		Host.Reset ();
 		ADCAdManager.Reset ();
 		Scenes.Register ();
+		PointScoreServer (false);
 	}
 
 	public void Dispose ()
@@ -35,6 +36,7 @@ public abstract class EngineTest : IDisposable
 	// listens.
 	protected void PointScoreServer (bool running)
 	{
+		server?.Stop ();
 		server = new ScoreServer (0);
 		server.Start ();
 		int port = server.Port;
@@ -60,6 +62,12 @@ public abstract class EngineTest : IDisposable
 	protected static Text Label (string name, Transform parent = null)
 	{
 		return Make (name, parent).AddComponent<Text> ();
+	}
+
+	// A contact as the engine delivers it: OnTriggerEnter on the receiver with the other's collider.
+	protected static void Contact (GameObject receiver, GameObject other)
+	{
+		receiver.SendMessage ("OnTriggerEnter", other.GetComponent<Collider> () ?? other.AddComponent<SphereCollider> ());
 	}
 
 	protected static string TextOf (string name)
