@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class LevelTests : EngineTest
+public partial class LevelTests : EngineTest
 {
 	GameObject player;
 	PlayerHealth playerHealth;
