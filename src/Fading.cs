@@ -21,9 +21,8 @@ public class Fading : MonoBehaviour
 		}
 	}
 
-	public float BeginFade (int direction)
+	public void BeginFade (int direction)
 	{
 		fadeDir = direction;
-		return fadeSpeed;
 	}
 }

@@ -122,8 +122,6 @@ namespace UnityEngine
 			t = Mathf.Clamp01 (t);
 			return new Color (from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
 		}
-
-		public override string ToString () { return string.Format ("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
 	public static class Mathf
@@ -163,12 +161,6 @@ namespace UnityEngine
 
 	public struct Ray
 	{
-		public Ray (Vector3 origin, Vector3 direction)
-		{
-			this.origin = origin;
-			this.direction = direction;
-		}
-
 		public Vector3 origin { get; set; }
 		public Vector3 direction { get; set; }
 	}
