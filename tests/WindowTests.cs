@@ -136,9 +136,8 @@ public class WindowTests : EngineTest
 		Host.Frame ();
 	}
 
-	static void AssertSound (bool on)
+	static void AssertAudio (bool on)
 	{
-		Assert.Equal (on, GameObject.Find ("Sound").GetComponent<Toggle> ().isOn);
 		Assert.Equal (on, GameObject.Find ("Music").GetComponent<AudioSource> ().isPlaying);
 		Assert.Equal (on, GameObject.Find ("Camera").GetComponent<AudioListener> ().enabled);
 	}
@@ -148,22 +147,22 @@ public class WindowTests : EngineTest
 	{
 		PlayerPrefs.SetInt ("Sound", 1);
 		BuildSoundSwitch ();
-		AssertSound (true);
+		Assert.True (GameObject.Find ("Sound").GetComponent<Toggle> ().isOn);
+		AssertAudio (true);
 		GameObject.Find ("Sound").GetComponent<AudioSwitchManager> ().AudioControl ();
 		Assert.Equal (0, PlayerPrefs.GetInt ("Sound"));
-		Assert.False (GameObject.Find ("Music").GetComponent<AudioSource> ().isPlaying);
-		Assert.False (GameObject.Find ("Camera").GetComponent<AudioListener> ().enabled);
+		AssertAudio (false);
 	}
 
 	[Fact]
 	public void SoundSwitchFromAMissingKeyStartsMutedAndTurnsOn ()
 	{
 		BuildSoundSwitch ();
-		AssertSound (false);
+		Assert.False (GameObject.Find ("Sound").GetComponent<Toggle> ().isOn);
+		AssertAudio (false);
 		GameObject.Find ("Sound").GetComponent<AudioSwitchManager> ().AudioControl ();
 		Assert.Equal (1, PlayerPrefs.GetInt ("Sound"));
-		Assert.True (GameObject.Find ("Music").GetComponent<AudioSource> ().isPlaying);
-		Assert.True (GameObject.Find ("Camera").GetComponent<AudioListener> ().enabled);
+		AssertAudio (true);
 	}
 
 	[Fact]
