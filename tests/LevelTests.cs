@@ -78,8 +78,14 @@ public partial class LevelTests : EngineTest
 	public void PlayerShootsTheCurrentGunOncePerIntervalAndHurtsTheEnemy ()
 	{
 		LoadLevel01 ();
+		enemyHealth.transform.position = new Vector3 (6f, 0f, 0f);
+		enemyHealth.GetComponent<NavMeshAgent> ().enabled = false;
+		Host.SetAxis ("Horizontal", 1f);
+		Host.Frames (3);
+		Host.SetAxis ("Horizontal", 0f);
+		AssertNear (Vector3.right, player.transform.FindChild ("GunBarrelEnd").forward);
 		PlayerPrefs.SetInt ("GunPower", 2);
-		Host.SetAxis ("VerticalFire", 1f);
+		Host.SetAxis ("HorizontalFire", 1f);
 		Until (() => enemyHealth.currentHealth == 80, 20);
 		Assert.NotNull (GameObject.Find ("Bullet2(Clone)"));
 		Host.Frames (6);

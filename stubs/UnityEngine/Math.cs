@@ -85,6 +85,11 @@ namespace UnityEngine
 			return AngleAxis (yaw, Vector3.up) * AngleAxis (pitch, Vector3.right);
 		}
 
+		internal static Quaternion Inverse (Quaternion q)
+		{
+			return new Quaternion (-q.x, -q.y, -q.z, q.w);
+		}
+
 		public static Quaternion operator * (Quaternion a, Quaternion b)
 		{
 			return new Quaternion (

@@ -246,11 +246,14 @@ namespace UnityEngine
 		public Transform parent { get; private set; }
 
 		public Vector3 position {
-			get { return parent == null ? localPosition : parent.position + localPosition; }
-			set { localPosition = parent == null ? value : value - parent.position; }
+			get { return parent == null ? localPosition : parent.position + parent.rotation * localPosition; }
+			set { localPosition = parent == null ? value : Quaternion.Inverse (parent.rotation) * (value - parent.position); }
 		}
 
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
+		public Quaternion rotation {
+			get { return parent == null ? localRotation : parent.rotation * localRotation; }
+			set { localRotation = parent == null ? value : Quaternion.Inverse (parent.rotation) * value; }
+		}
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 
