@@ -101,7 +101,7 @@ namespace UnityEngine
 
 		public static Vector3 operator * (Quaternion q, Vector3 v)
 		{
-			Quaternion r = q * new Quaternion (v.x, v.y, v.z, 0f) * new Quaternion (-q.x, -q.y, -q.z, q.w);
+			Quaternion r = q * new Quaternion (v.x, v.y, v.z, 0f) * Inverse (q);
 			return new Vector3 (r.x, r.y, r.z);
 		}
 	}
