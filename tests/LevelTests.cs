@@ -163,7 +163,7 @@ public partial class LevelTests : EngineTest
 			spawner.lifespan = 1f;
 		});
 		Host.Frames (45);
-		Assert.Equal (0, System.Array.FindAll (names, n => GameObject.Find (n + "(Clone)") != null).Length);
+		Assert.Empty (System.Array.FindAll (names, n => GameObject.Find (n + "(Clone)") != null));
 		Host.Frames (10);
 		string dropped = System.Array.Find (names, n => GameObject.Find (n + "(Clone)") != null);
 		GameObject pickup = GameObject.Find (dropped + "(Clone)");
