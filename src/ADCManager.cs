@@ -22,6 +22,10 @@ public class ADCManager : MonoBehaviour
 		Status = ADCAdManager.Instance.GetCounter ("VideoFinished");
 		GetCreditSound = GetComponent<AudioSource> ();
 	}
+
+	void OnDestroy () {
+		ADCAdManager.RemoveOnAdAvailabilityChangeMethod(new AdColony.AdAvailabilityChangeDelegate(this.OnAvailabilityChange));
+	}
 		
 	public void UpdateReadyTexture(bool availability)
         {       

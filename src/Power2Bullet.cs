@@ -15,7 +15,7 @@ public class Power2Bullet : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-		
+		oHitEffect = HitEffect1;
 	}
 	
 	// Update is called once per frame

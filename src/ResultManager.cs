@@ -31,10 +31,10 @@ public class ResultManager : MonoBehaviour {
 
 	/// <summary>
 	/// Ten standings names and ten times, read from PlayerPrefs keys standing0..9 and
-	/// standingscore0..9.
+	/// standingscore0..9. A time with no stored key shows as "00:00:00".
 	/// </summary>
 	string[] standing = new string[10];
-	string[] standingscore = new string[10];
+	string[] standingscore = { "000000", "000000", "000000", "000000", "000000", "000000", "000000", "000000", "000000", "000000" };
 	/// <summary>
 	/// While true, FixedUpdate moves one coin per physics step from the reward display to the
 	/// credit display.
@@ -201,8 +201,8 @@ public class ResultManager : MonoBehaviour {
 			if (tStandingValue[i].name == "standing9") {
 				tStandingValue[i].text = standing [9];
 			}
-			// Two inserts turn a digit string into a clock: "012345" becomes "01:23:45". The key
-			// must be stored and hold at least 4 characters, or Insert throws.
+			// Two inserts turn a digit string into a clock: "012345" becomes "01:23:45". A stored
+			// value must hold at least 4 characters, or Insert throws.
 			if (tStandingValue[i].name == "standingscore0") {
 				standingscore [0]= standingscore [0].Insert (2, ":");
 				tStandingValue[i].text = standingscore[0].Insert (5, ":");

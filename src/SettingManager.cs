@@ -18,6 +18,7 @@ public class SettingManager : MonoBehaviour {
 
 	public void Restart()
 	{
+		CloseWindow ();
 		Application.LoadLevel ("Level 01");
 	}
 

@@ -12,18 +12,18 @@ public class TourEntryManager : MonoBehaviour
 
     public void SelectedGame()
     {
+        GameObject theHUDCanvas = GameObject.Find("HUDCanvas");
+        textValue = theHUDCanvas.GetComponentsInChildren<Text>();
+        for(int i=0; i < textValue.Length; i++)
+        {
+            if(textValue[i].name == "Credit")
+            {
+                nCreditTextIndex = i;
+                break;
+            }
+        }
         if (PlayerPrefs.HasKey("Credit"))
         {
-            GameObject theHUDCanvas = GameObject.Find("HUDCanvas");
-            textValue = theHUDCanvas.GetComponentsInChildren<Text>();
-            for(int i=0; i < textValue.Length; i++)
-            {
-                if(textValue[i].name == "Credit")
-                {
-                    nCreditTextIndex = i;
-                    break;
-                }
-            }
             nCredit = PlayerPrefs.GetInt("Credit");
         }
 

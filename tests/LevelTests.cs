@@ -78,20 +78,22 @@ public partial class LevelTests : EngineTest
 	public void PlayerShootsTheCurrentGunOncePerIntervalAndHurtsTheEnemy ()
 	{
 		LoadLevel01 ();
+		PlayerPrefs.SetInt ("GunPower", 0);
 		enemyHealth.transform.position = new Vector3 (6f, 0f, 0f);
 		enemyHealth.GetComponent<NavMeshAgent> ().enabled = false;
 		Host.SetAxis ("Horizontal", 1f);
 		Host.Frames (3);
 		Host.SetAxis ("Horizontal", 0f);
 		AssertNear (Vector3.right, player.transform.FindChild ("GunBarrelEnd").forward);
-		PlayerPrefs.SetInt ("GunPower", 2);
 		Host.SetAxis ("HorizontalFire", 1f);
 		Until (() => enemyHealth.currentHealth == 80, 20);
-		Assert.NotNull (GameObject.Find ("Bullet2(Clone)"));
+		Assert.NotNull (GameObject.Find ("Bullet1(Clone)"));
+		PlayerPrefs.SetInt ("GunPower", 2);
 		Host.Frames (6);
 		Assert.Equal (80, enemyHealth.currentHealth);
 		Host.Frames (2);
 		Assert.Equal (60, enemyHealth.currentHealth);
+		Assert.NotNull (GameObject.Find ("Bullet2(Clone)"));
 	}
 
 	[Fact]
@@ -99,18 +101,24 @@ public partial class LevelTests : EngineTest
 	{
 		PlayerPrefs.SetInt ("GunPower", 3);
 		Build (() => {
-			Power2Bullet bullet = Make ("Bullet").AddComponent<Power2Bullet> ();
-			bullet.HitEffect1 = Host.Prefab ("Hit1");
-			bullet.HitEffect2 = Host.Prefab ("Hit2");
-			bullet.HitEffect3 = Host.Prefab ("Hit3");
-			bullet.HitEffect4 = Host.Prefab ("Hit4");
-			bullet.HitEffect5 = Host.Prefab ("Hit5");
+			foreach (string name in new [] { "Bullet", "BulletOfNoGun" }) {
+				Power2Bullet bullet = Make (name).AddComponent<Power2Bullet> ();
+				bullet.HitEffect1 = Host.Prefab ("Hit1");
+				bullet.HitEffect2 = Host.Prefab ("Hit2");
+				bullet.HitEffect3 = Host.Prefab ("Hit3");
+				bullet.HitEffect4 = Host.Prefab ("Hit4");
+				bullet.HitEffect5 = Host.Prefab ("Hit5");
+			}
 			Make ("Enemy").tag = "Enemy";
 		});
 		Contact (GameObject.Find ("Bullet"), GameObject.Find ("Enemy"));
 		Assert.NotNull (GameObject.Find ("Hit3(Clone)"));
 		Host.Frame ();
 		Assert.Null (GameObject.Find ("Bullet"));
+
+		PlayerPrefs.SetInt ("GunPower", 0);
+		Contact (GameObject.Find ("BulletOfNoGun"), GameObject.Find ("Enemy"));
+		Assert.NotNull (GameObject.Find ("Hit1(Clone)"));
 	}
 
 	[Fact]

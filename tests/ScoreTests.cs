@@ -66,6 +66,19 @@ public class ScoreTests : EngineTest
 		Assert.Throws<ArgumentOutOfRangeException> (() => Host.Frame ());
 	}
 
+	[Fact]
+	public void ResultScreenOfAFirstRunShowsTheMissingStandingsAsZero ()
+	{
+		PlayerPrefs.SetInt ("CurGame", 1);
+		PlayerPrefs.SetString ("standingscore0", "012345");
+		Host.Load (Scenes.ResultScene);
+		Host.Frame ();
+		Assert.Equal ("01:23:45", TextOf ("standingscore0"));
+		Assert.Equal ("00:00:00", TextOf ("standingscore1"));
+		Assert.Equal ("00:00:00", TextOf ("Record0"));
+		Assert.Equal ("AIR FORCE ATTACK", TextOf ("Title"));
+	}
+
 	static void SaveStandings ()
 	{
 		for (int i = 0; i < 10; i++) {

@@ -49,9 +49,11 @@ public class WindowTests : EngineTest
 
 		settings.Quit ();
 		Assert.True (Host.QuitRequested);
+		settings.OpenWindow ();
 		settings.Restart ();
 		Host.Frame ();
 		Assert.Equal ("Level 01", Application.loadedLevelName);
+		Assert.Equal (1f, Time.timeScale);
 	}
 
 	[Fact]

@@ -100,6 +100,7 @@ namespace CompleteProject
                 RecevedPowerSound.Play();
                 transform.FindChild("Shield").gameObject.SetActive(true);
                 Destroy(other.gameObject);
+                StopCoroutine("DisabledShield");
                 StartCoroutine("DisabledShield");
             }
             if (other.gameObject.name == "AidBox" || other.gameObject.name == "AidBox(Clone)")

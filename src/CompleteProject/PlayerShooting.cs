@@ -40,6 +40,7 @@ namespace CompleteProject
             gunLine = GetComponent<LineRenderer>();
             gunAudio = GetComponent<AudioSource>();
             gunLight = GetComponent<Light>();
+            oGunPower = GunPower1;
         }
         void OnGUI()
         {

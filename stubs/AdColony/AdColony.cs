@@ -71,6 +71,11 @@ public class ADCAdManager
 		Instance.listeners.Add (method);
 	}
 
+	public static void RemoveOnAdAvailabilityChangeMethod (AdColony.AdAvailabilityChangeDelegate method)
+	{
+		Instance.listeners.Remove (method);
+	}
+
 	public static void ShowVideoAdByZoneKey (string zoneKey, bool showPrePopup, bool showPostPopup)
 	{
 		Zone zone = Instance.zones.Find (z => z.key == zoneKey);

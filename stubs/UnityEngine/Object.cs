@@ -220,7 +220,12 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine (string methodName)
 		{
-			return StartCoroutine ((IEnumerator)Host.Method (GetType (), methodName).Invoke (this, null));
+			return Host.StartCoroutine (this, (IEnumerator)Host.Method (GetType (), methodName).Invoke (this, null), methodName);
+		}
+
+		public void StopCoroutine (string methodName)
+		{
+			Host.StopCoroutine (this, methodName);
 		}
 
 		public static void print (object message)
