@@ -122,8 +122,8 @@ public class PreTourEntryManager : MonoBehaviour
 				canvas.enabled = true;
 
 			} else if (PlayerPrefs.GetInt ("isTourGame") == 0) {
-				ADCManager UnityAdsCanvasX = GameObject.Find ("ADCManager").GetComponent<ADCManager> ();
-				UnityAdsCanvasX.WatchVideoFreeGame ();
+				ADCManager adcManager = GameObject.Find ("ADCManager").GetComponent<ADCManager> ();
+				adcManager.WatchVideoFreeGame ();
 			}
 		}
 
